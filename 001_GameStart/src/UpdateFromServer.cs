@@ -205,6 +205,7 @@ namespace GameStart
 			
 			foreach (Version version in mServerVersionList)
 			{
+				if (version.ToString() == "1.0.0.0") { continue; }
 				string versionFolder = mPatchFolder + "/" + version;
 				
 				string versionFile = versionFolder + "/" + version + ".zip";
