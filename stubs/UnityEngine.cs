@@ -132,7 +132,7 @@ namespace UnityEngine
 			foreach (IEnumerator routine in coroutines.ToArray())
 			{
 				object wait = routine.Current;
-				if (wait is WaitForSeconds && DateTime.Now < ((WaitForSeconds)wait).until || wait is WWW && !((WWW)wait).isDone)
+				if ((wait is WaitForSeconds && DateTime.Now < ((WaitForSeconds)wait).until) || (wait is WWW && !((WWW)wait).isDone))
 				{
 					continue;
 				}
