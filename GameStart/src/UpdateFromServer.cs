@@ -44,9 +44,9 @@ namespace GameStart
 		//已经更新的大小
 		private int mSizeUpdated;
 		//标记版本号解决了吗？
-		private bool flag1;
+		private bool mVersionChecked;
 		//版本更新完了吗？
-		private bool flag2;
+		private bool mResUpdated;
 		
 		private Dictionary<string, string> mResBasePaths;
 
@@ -83,7 +83,7 @@ namespace GameStart
 			sServerUrl = VersionSystem.getInstance()._ver_web_root;
 			mServerVersion = VersionSystem.getInstance()._lastest_version;
 			mServerVersionList = VersionSystem.getInstance()._version_list;
-			flag1 = true;
+			mVersionChecked = true;
 		}
 		
 		/**
@@ -91,9 +91,9 @@ namespace GameStart
 		 */
 		void Update()
 		{
-			if (flag1)
+			if (mVersionChecked)
 			{
-				flag1 = false;				
+				mVersionChecked = false;				
 				GetUpdateFileCountAndSize(ref mNumOfFilesToUpdate, ref mSizeToUpdate);
 				if (mNumOfFilesToUpdate <= 0)
 				{
@@ -103,24 +103,24 @@ namespace GameStart
 				else 
 				{
                     loading.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
-					StartCoroutine(UpdateRes(flag2Callback));
+					StartCoroutine(UpdateRes(OnUpdateResCallback));
 				}
 			}
 			
-			if (flag2)
+			if (mResUpdated)
 			{
 				if (mNumOfFilesUpdated >= mNumOfFilesToUpdate)
 				{
-					flag2 = false;
+					mResUpdated = false;
 					mNumOfFilesUpdated = 0;
 					FinishUpdateFromServer();
 				}
 			}
 		}
 
-		void flag2Callback()
+		void OnUpdateResCallback()
 		{
-			flag2 = true;
+			mResUpdated = true;
 		}
 
 		/**
