@@ -170,8 +170,9 @@ namespace UnityEngine
 		public static string persistentDataPath;
 	}
 
-	// Downloads an http:// or file:// URL in the background; bytes are empty when the download fails
-	public class WWW
+	// Downloads an http:// or file:// URL in the background; bytes are empty when the download fails.
+	// Dispose lets go of the download.
+	public class WWW : IDisposable
 	{
 		Task<byte[]> download;
 
@@ -211,6 +212,11 @@ namespace UnityEngine
 		public int bytesDownloaded
 		{
 			get { return isDone ? bytes.Length : 0; }
+		}
+
+		public void Dispose()
+		{
+			download = null;
 		}
 	}
 }

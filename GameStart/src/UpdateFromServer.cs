@@ -168,6 +168,7 @@ namespace GameStart
                     }
                     md5Client = MD5Sum(www.bytes);
                     resBytes = www.bytes;
+                    www.Dispose();
                 }
 				
 				FileStream fs = new FileStream(versionFile, FileMode.Create);
@@ -205,7 +206,10 @@ namespace GameStart
 			
 			foreach (Version version in mServerVersionList)
 			{
-				if (version.ToString() == "1.0.0.0") { continue; }
+				if (version.ToString() == "1.0.0.0")
+				{
+					continue;
+				}
 				string versionFolder = mPatchFolder + "/" + version;
 				
 				string versionFile = versionFolder + "/" + version + ".zip";
@@ -237,6 +241,7 @@ namespace GameStart
 				}
 				e.Extract(zipedFolder);
 			}
+			zip.Dispose();
 		}
 		
 		void FinishUpdateFromServer()
